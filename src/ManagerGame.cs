@@ -406,8 +406,8 @@ public class ManagerGame : MonoBehaviour {
 		go.transform.localScale = new Vector3 (0.2f, 0.2f, 0.2f);
 
 		// The int overload of Random.Range excludes its maximum, so the last sprite in dinos is
-		// never chosen.
-		numberEnemy = Random.Range (0, dinos.Length -1);
+		// chosen only when the maximum is dinos.Length.
+		numberEnemy = Random.Range (0, dinos.Length);
 
 		go.GetComponent<MeshRenderer> ().material.mainTexture = dinos [numberEnemy].texture;
 

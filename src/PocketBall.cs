@@ -50,6 +50,7 @@ public class PocketBall : MonoBehaviour {
                         case TouchPhase.Began:
                         directionChosen = false;
                         startPos = touch.position;
+                        timeTouch = 0;
                         inTimeTouch = true;
                         break;
 
@@ -78,7 +79,6 @@ public class PocketBall : MonoBehaviour {
         }          
 
         if (inTimeTouch) {
-            // timeTouch is never reset, so after the first throw the time condition always holds.
             timeTouch += Time.deltaTime;
         }
     }
