@@ -50,6 +50,7 @@ public class PocketBall : MonoBehaviour {
                         case TouchPhase.Began:
                         directionChosen = false;
                         startPos = touch.position;
+                        direction = Vector2.zero;
                         timeTouch = 0;
                         inTimeTouch = true;
                         break;

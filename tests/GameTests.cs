@@ -101,6 +101,13 @@ public class GameTests : IDisposable {
 		Do ("tap pokeball");
 		Program.Swipe (0, 300, 0.1f);
 		Assert.Equal (1, game.pokeballCount);
+		// Nor does a held touch that doesn't move.
+		Input.touches = new[] { new Touch { phase = TouchPhase.Began } };
+		PlayerLoop.Frame ();
+		Do ("wait 0.3");
+		Input.touches = new[] { new Touch { phase = TouchPhase.Ended } };
+		PlayerLoop.Frame ();
+		Assert.Equal (1, game.pokeballCount);
 
 		Do ("key Jump", "wait 0.1");
 		Assert.NotEqual (rest, The ("pokeball").transform.position);
