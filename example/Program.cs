@@ -76,7 +76,7 @@ public static class Program {
 		return new Vector2 (point.x, point.y);
 	}
 
-	private static void Frame (params Touch[] touches) {
+	public static void Frame (params Touch[] touches) {
 		Input.touches = touches;
 		PlayerLoop.Frame ();
 		Input.keys.Clear ();

@@ -102,11 +102,9 @@ public class GameTests : IDisposable {
 		Program.Swipe (0, 300, 0.1f);
 		Assert.Equal (1, game.pokeballCount);
 		// Nor does a held touch that doesn't move.
-		Input.touches = new[] { new Touch { phase = TouchPhase.Began } };
-		PlayerLoop.Frame ();
+		Program.Frame (new Touch { phase = TouchPhase.Began });
 		Do ("wait 0.3");
-		Input.touches = new[] { new Touch { phase = TouchPhase.Ended } };
-		PlayerLoop.Frame ();
+		Program.Frame (new Touch { phase = TouchPhase.Ended });
 		Assert.Equal (1, game.pokeballCount);
 
 		Do ("key Jump", "wait 0.1");
