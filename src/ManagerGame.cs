@@ -354,10 +354,10 @@ public class ManagerGame : MonoBehaviour {
         listDinos = unlocked.Split(separator);
 
         for (int i = 1; i < listDinos.Length; i++) {
-            int coso = int.Parse(listDinos[i]);
-            buttons[coso].GetComponent<Image>().sprite = dinos[coso];
-            buttons[coso].GetComponentInChildren<Text>().enabled = false;
-            buttons[coso].GetComponent<Image>().color = new Color(1, 1, 1, 1);
+            int index = int.Parse(listDinos[i]);
+            buttons[index].GetComponent<Image>().sprite = dinos[index];
+            buttons[index].GetComponentInChildren<Text>().enabled = false;
+            buttons[index].GetComponent<Image>().color = new Color(1, 1, 1, 1);
         }
     }
 
@@ -428,9 +428,9 @@ public class ManagerGame : MonoBehaviour {
         listSpecials = specials.Split(separator);
 
         for (int i = 1; i < listSpecials.Length; i++) {
-            int coso = int.Parse(listSpecials[i]);
-            buttonsSpecials[coso].GetComponent<Image>().color = new Color(1, 1, 1, 1);
-            buttonsSpecials[coso].interactable = true;
+            int index = int.Parse(listSpecials[i]);
+            buttonsSpecials[index].GetComponent<Image>().color = new Color(1, 1, 1, 1);
+            buttonsSpecials[index].interactable = true;
         }
     }
 
@@ -450,9 +450,9 @@ public class ManagerGame : MonoBehaviour {
 		listEggs = eggs.Split (separator);
 
 		for (int i = 1; i < listEggs.Length; i++) {
-			int coso = int.Parse (listEggs [i]);
-			buttonsEggs [coso].GetComponent<Image> ().color = new Color (1, 1, 1, 1);
-			buttonsEggs [coso].interactable = true;
+			int index = int.Parse (listEggs [i]);
+			buttonsEggs [index].GetComponent<Image> ().color = new Color (1, 1, 1, 1);
+			buttonsEggs [index].interactable = true;
 		}
 	}
 
@@ -486,10 +486,10 @@ public class ManagerGame : MonoBehaviour {
 		listIncubator = inIncubator.Split (separator);
 
 		for (int i = 1; i < listIncubator.Length; i++) {
-			int coso = int.Parse (listIncubator [i]);
-			incubatorImage [coso].SetActive (true);
-			buttonsEggs [coso].GetComponent<Image> ().color = new Color (1, 1, 1, 1);
-			buttonsEggs [coso].image.rectTransform.sizeDelta = new Vector2 (70, 70);
+			int index = int.Parse (listIncubator [i]);
+			incubatorImage [index].SetActive (true);
+			buttonsEggs [index].GetComponent<Image> ().color = new Color (1, 1, 1, 1);
+			buttonsEggs [index].image.rectTransform.sizeDelta = new Vector2 (70, 70);
 		}
 	}
 
