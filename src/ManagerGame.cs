@@ -41,7 +41,7 @@ public class ManagerGame : MonoBehaviour {
 
 	public Text pocketBall;
 	public Text morePocketBall;
-	private bool moving;
+	private bool hitSomething;
 
     private string[] listDinos;
     private string[] listSpecials;
@@ -247,9 +247,9 @@ public class ManagerGame : MonoBehaviour {
             Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
             RaycastHit hit = new RaycastHit();
 
-            moving = Physics.Raycast(ray, out hit);
+            hitSomething = Physics.Raycast(ray, out hit);
 
-            if (moving) {
+            if (hitSomething) {
                 if (colliderGo == hit.transform.gameObject && pokeballCount > 0) {
                     pokeball.SetActive(true);
                 }
@@ -268,9 +268,9 @@ public class ManagerGame : MonoBehaviour {
             Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
             RaycastHit hit = new RaycastHit();
 
-            moving = Physics.Raycast(ray, out hit);
+            hitSomething = Physics.Raycast(ray, out hit);
 
-            if (moving) {
+            if (hitSomething) {
                 if (pokeball == hit.transform.gameObject) {
                     pokeball.GetComponent<PocketBall>().ready = true;
                 }
