@@ -132,7 +132,7 @@ public class PocketBall : MonoBehaviour {
     /// the ball back.
     /// </summary>
     IEnumerator Catched() {
-        GameObject clonar = Instantiate(boom, gameObject.transform.position, Quaternion.identity) as GameObject;
+        GameObject clonar = Instantiate(boom, gameObject.transform.position, Quaternion.identity);
         gameObject.GetComponent<AudioSource>().Play();
         managerGame.inAnim = true;
         yield return new WaitForSeconds(2.5f);
